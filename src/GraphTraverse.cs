@@ -24,8 +24,8 @@ public class GraphTraverse<T>
     #region  Holes management
     public void AddHole(List<Vertex> aHole)
     {
-        // Holes with three or fewer vertices are dropped silently.
-        if (aHole.Count > 3)
+        // Holes with fewer than three vertices are dropped silently.
+        if (aHole.Count >= 3)
         {
             this.Holes.Add(aHole);
         }
@@ -219,23 +219,22 @@ public class GraphTraverse<T>
     /// <param name="unDirected">Is the Graph undirected</param>
     public void DFSTraverse(bool unDirected = true)
     {
-        //There are at least 3 vertex for making a polygon
-        if (items.Count < 3)
-        {
-            // Returns before Clear, so a graph with fewer than three vertices keeps the previous
-            // run's polygons.
-            return;
-        }
-
-        createAdjacentMatrix(unDirected);
-
         if (myPolygonSet == null)
         {
             myPolygonSet = new List<List<Vertex>>();
         }
 
-        // Cleared so that getPolygon reflects only this run.
+        // Cleared so that getPolygon reflects only this run, even one that finds nothing.
         myPolygonSet.Clear();           //clear the last time Poly Set data
+
+        //There are at least 3 vertex for making a polygon
+        if (items.Count < 3)
+        {
+            return;
+        }
+
+        createAdjacentMatrix(unDirected);
+
         loop_stack = new Stack<Vertex>();
 
         int i = 0;
@@ -545,21 +544,36 @@ public class GraphTraverse<T>
     }
     #endregion
 
-    #region BFS not completed yet
+    #region BFS
 
     /// <summary>
-    /// BFS  not complete
+    /// Breadth-first search from the first vertex: every vertex reachable from it is marked visited.
     /// </summary>
     public void BFSTraverse()
     {
         InitVisited();          //The first step also need initial visited
+        createAdjacentMatrix();
         // Needs at least one vertex; items[0] throws on an empty graph.
         BFS(items[0]);
     }
 
     private void BFS(Vertex v)
     {
-
+        Queue<Vertex> queue = new Queue<Vertex>();
+        Mark(v);
+        queue.Enqueue(v);
+        while (queue.Count > 0)
+        {
+            Vertex current = queue.Dequeue();
+            for (Vertex next = firstAdjacentVertax(current); next != null; next = nextAdjacentVertax(current, next))
+            {
+                if (!isMarked(next))
+                {
+                    Mark(next);
+                    queue.Enqueue(next);
+                }
+            }
+        }
     }
 
     #endregion

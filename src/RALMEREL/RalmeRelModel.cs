@@ -1,6 +1,7 @@
 using UnityEngine;
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace RALMEREL
 {
@@ -98,9 +99,10 @@ namespace RALMEREL
                 柜柜.Log("Cabinet Loaded");
 
             // Each wardrobe is unparented and moved to (width, 0, -2*depth), overwriting the
-            // anchor-based position set above. The anchor-based position was set earlier. Changing
-            // a child's parent during enumeration can skip siblings.
-            foreach (Transform tsf in _GG.transform)
+            // anchor-based position set above. The anchor-based position was set earlier. A copy
+            // of the children is walked, since changing a child's parent while walking the
+            // transform itself skips siblings.
+            foreach (Transform tsf in _GG.transform.Cast<Transform>().ToList())
             {
                 if (tsf.name == "Wardrobe")
                 {

@@ -59,6 +59,16 @@ namespace ZALBEREX
 			GLDebug = GetComponent<GLDebug>();
 
 		}
+
+		// One-shot trigger, as MeshVertexPositions' check: each time draw is set, Draw runs once.
+		void Update()
+		{
+			if (draw)
+			{
+				draw = false;
+				StartCoroutine(Draw());
+			}
+		}
 		/// <summary>
 		/// StartCoroutine runs a coroutine up to its first yield. Neither DrawVertice nor
 		/// FindLookingPointsAsync yields before its last line, so every extra is already in
@@ -94,7 +104,7 @@ namespace ZALBEREX
 			yield return new WaitForEndOfFrame();
 			if (PlayerPrefs.GetInt("garvedex_logs") == 1)
 			{
-				RalmeRelLog.Log("Extra Loaded", "blue");
+				柜柜.Log("Extra Loaded", "blue");
 			}
 
 			if (removeExtra)
@@ -250,7 +260,7 @@ namespace ZALBEREX
 			}
 			if (PlayerPrefs.GetInt("garvedex_logs") == 1)
 			{
-				RalmeRelLog.Log("Extra Removed", "blue");
+				柜柜.Log("Extra Removed", "blue");
 			}
 
 			// DrawLines runs here up to its yield. The frame wait lets its mesh destroys take
@@ -296,7 +306,7 @@ namespace ZALBEREX
 
 			if (PlayerPrefs.GetInt("garvedex_logs") == 1)
 			{
-				RalmeRelLog.Log("Vertices Loaded", "blue");
+				柜柜.Log("Vertices Loaded", "blue");
 			}
 
 			// drawing
@@ -346,7 +356,7 @@ namespace ZALBEREX
 				// With 3 children, the sum is divided by 4.
 				centroid /= numberOfChildren + 1;
 				Vector3 camPos = Camera.main.transform.position;
-				centroid = new Vector3(camPos.x / 2 - centroid.x / 2, 0, -centroid.z / 2 + camPos.x / 2);
+				centroid = new Vector3(camPos.x / 2 - centroid.x / 2, 0, -centroid.z / 2 + camPos.z / 2);
 			}
 
 			return centroid;
