@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace RALMEREL
 {
     /*
-    *** 部件构造: builds the GameObjects of a cabinet's parts
+    *** Builds the GameObjects of a cabinet's parts.
     *** Scene units are the JSON's doubled; anchors are mirrored on x and z.
     */
     public class RalmeRel
@@ -59,22 +59,18 @@ namespace RALMEREL
         /// </summary>
         public GameObject BoxGeometry(float width, float height, float depth, string name, Material material, bool collider)
         {
-            Vector3[] vertices = new Vector3[24];
-            int[] triangles = new int[36];
-            for (int face = 0; face < 6; face++)
+            Vector3[] corners = new Vector3[8];
+            for (int i = 0; i < 8; i++)
             {
-                for (int i = 0; i < 4; i++)
-                {
-                    int corner = BoxFaces[face * 4 + i];
-                    vertices[face * 4 + i] = new Vector3((corner & 1) == 0 ? -width : 0, (corner & 2) == 0 ? 0 : height, (corner & 4) == 0 ? -depth : 0);
-                }
-                int[] quad = { 0, 1, 2, 0, 2, 3 };
-                for (int i = 0; i < 6; i++)
-                {
-                    triangles[face * 6 + i] = face * 4 + quad[i];
-                }
+                corners[i] = new Vector3((i & 1) == 0 ? -width : 0, (i & 2) == 0 ? 0 : height, (i & 4) == 0 ? -depth : 0);
             }
-            return MeshObject(name, vertices, triangles, material, collider);
+            List<Vector3> vertices = new List<Vector3>();
+            List<int> triangles = new List<int>();
+            for (int face = 0; face < BoxFaces.Length; face += 4)
+            {
+                AddQuad(vertices, triangles, corners[BoxFaces[face]], corners[BoxFaces[face + 1]], corners[BoxFaces[face + 2]], corners[BoxFaces[face + 3]]);
+            }
+            return MeshObject(name, vertices.ToArray(), triangles.ToArray(), material, collider);
         }
 
         /// <summary>
