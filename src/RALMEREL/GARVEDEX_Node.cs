@@ -34,16 +34,11 @@ namespace RALMEREL
             return a;
         }
 
+        // a - b is the complement of (the complement of a) united with b.
         public static GARVEDEX_Node Subtract(GARVEDEX_Node a, GARVEDEX_Node b)
         {
             a.Invert();
-            a.ClipTo(b);
-            b.ClipTo(a);
-            b.Invert();
-            b.ClipTo(a);
-            b.Invert();
-            a.Build(b.AllPolygons());
-            a.Invert();
+            Union(a, b).Invert();
             return a;
         }
 

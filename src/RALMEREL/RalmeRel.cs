@@ -83,16 +83,16 @@ namespace RALMEREL
             List<Vector3> path = CurvePath(child.lastCurve.vertex);
             float thick = GetMin(child, 2), height = child.height * 2;
 
-            // The path's points and their partners on the other side, thick away along the
-            // mitred normal.
+            // The path's points (the inner side) and their partners on the outer side, thick
+            // away along the mitred normal.
             int count = path.Count;
-            Vector3[] inner = new Vector3[count], outer = new Vector3[count];
+            List<Vector3> inner = path;
+            Vector3[] outer = new Vector3[count];
             for (int i = 0; i < count; i++)
             {
                 Vector3 before = SideNormal(path[i > 0 ? i - 1 : i], path[i > 0 ? i : i + 1]);
                 Vector3 after = SideNormal(path[i < count - 1 ? i : i - 1], path[i < count - 1 ? i + 1 : i]);
                 Vector3 mitre = (before + after).normalized;
-                inner[i] = path[i];
                 outer[i] = path[i] + mitre * (thick / Vector3.Dot(mitre, after));
             }
 
