@@ -18,9 +18,11 @@ cadClass.removeExtra = true;
 
 Loader loader = new GameObject("Loader").AddComponent<Loader>();
 loader.url = args[0];
-while (ralmeRelClass.GG_Model == null)
+// The download is read within the first frames; a failed one has been reported by Loader.
+Engine.Run(2);
+if (ralmeRelClass.GG_Model == null)
 {
-    Engine.Run(1);
+    return 1;
 }
 
 Transform wardrobe = ralmeRelClass.Meshes[0].transform;
@@ -33,3 +35,4 @@ mainCamera.transform.rotation = model.CameraAngle();
 mainCamera.transform.position = model.Centroid(wardrobe);
 cadClass.draw = true;
 Engine.Run();
+return 0;

@@ -42,6 +42,12 @@ public class Loader : MonoBehaviour {
             // Start runs as a coroutine, and this yield waits for the download to finish before
             // the text is parsed.
             yield return www;
+            // A failed download is reported, and its text is not parsed.
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                柜柜.Error(www.error);
+                yield break;
+            }
             LoadRalmeRel(www.text);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -57,7 +58,19 @@ public class CadExportTests : SceneTest
     [Fact]
     public void Draw_ExportsTheVisibleEdgesAsTD()
     {
-        JObject all = Export(false), visible = Export(true);
+        // On a system whose decimal separator is a comma, anchors and TD.json still use points.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        JObject all, visible;
+        try
+        {
+            all = Export(false);
+            visible = Export(true);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
 
         foreach (JObject drawing in new[] { all, visible })
         {
@@ -65,6 +78,7 @@ public class CadExportTests : SceneTest
             Assert.Equal((int)drawing["TotalPoints"], points.Count);
             foreach (JToken end in points.SelectMany(line => new[] { line["start"], line["end"] }))
             {
+                Assert.Equal(2, end.Count());
                 Assert.InRange((float)end[0], -590f, 590f);
                 Assert.InRange((float)end[1], -420f, 420f);
             }

@@ -42,6 +42,24 @@ public class LoaderTests : SceneTest
         // A half ring of radius 0.2 and thickness 0.036, 0.6 high, cut into straight pieces.
         float volume = Volume(new RALMEREL_Model(curve.gameObject).ToPolygons());
         Assert.InRange(volume, 0.98f * MathF.PI * 0.218f * 0.036f * 0.6f, MathF.PI * 0.218f * 0.036f * 0.6f);
+
+        // A failed download is reported and nothing is loaded.
+        Engine.Clear();
+        ggc = MainCamera(Vector3.zero).gameObject.AddComponent<RalmeRelClass>();
+        new GameObject("Loader").AddComponent<Loader>().url = "missing.json";
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Engine.Run(2);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Null(ggc.Json_Data);
+        Assert.StartsWith("<color=red>", output.ToString());
     }
 
     [Fact]

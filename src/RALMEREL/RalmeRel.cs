@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace RALMEREL
 {
@@ -22,7 +23,7 @@ namespace RALMEREL
         public Vector3 LocalPostion(string anchor)
         {
             string[] anchor_str = anchor.Split(',');
-            return new Vector3(float.Parse(anchor_str[0]), float.Parse(anchor_str[1]), float.Parse(anchor_str[2]));
+            return new Vector3(float.Parse(anchor_str[0], CultureInfo.InvariantCulture), float.Parse(anchor_str[1], CultureInfo.InvariantCulture), float.Parse(anchor_str[2], CultureInfo.InvariantCulture));
         }
 
         public GameObject AddEmptyGameObject(string name)

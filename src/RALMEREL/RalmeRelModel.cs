@@ -1,6 +1,7 @@
 using UnityEngine;
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace RALMEREL
@@ -224,7 +225,7 @@ namespace RALMEREL
 
         private GameObject Wardrobe(GG_Model model)
         {
-            // anchor must have at least three comma parts, parsed with the current culture. Fewer
+            // anchor must have at least three comma parts, parsed with the invariant culture. Fewer
             // parts throw IndexOutOfRange.
             string[] anchor_str = model.anchor.Split(',');
             string axis = model.axis;
@@ -234,9 +235,9 @@ namespace RALMEREL
             string str_y = anchor_str[1];
             string str_z = anchor_str[2];
 
-            float anchor_x = float.Parse(str_x);
-            float anchor_y = float.Parse(str_y);
-            float anchor_z = float.Parse(str_z);
+            float anchor_x = float.Parse(str_x, CultureInfo.InvariantCulture);
+            float anchor_y = float.Parse(str_y, CultureInfo.InvariantCulture);
+            float anchor_z = float.Parse(str_z, CultureInfo.InvariantCulture);
 
             float width = model.width;
             float height = model.height;

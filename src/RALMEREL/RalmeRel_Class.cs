@@ -236,6 +236,7 @@ namespace RALMEREL
             this.rotateAngle = Child.rotateAngle;
             this.rotateEdge = Child.rotateEdge;
             this.wrackRotate = Child.wrackRotate;
+            this.curveString = Child.curveString;
             this.lastCurve = Child.lastCurve;
             this.handleType = Child.handleType;
             this.style = Child.style;

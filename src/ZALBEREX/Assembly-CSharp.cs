@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using RALMEREL;
@@ -153,8 +154,8 @@ namespace ZALBEREX
 				count++;
 				json += "{";
 
-				json += "\"start\":[" + line.start.x + "," + line.start.y + "],";
-				json += "\"end\":[" + line.end.x + "," + line.end.y + "]";
+				json += "\"start\":[" + line.start.x.ToString(CultureInfo.InvariantCulture) + "," + line.start.y.ToString(CultureInfo.InvariantCulture) + "],";
+				json += "\"end\":[" + line.end.x.ToString(CultureInfo.InvariantCulture) + "," + line.end.y.ToString(CultureInfo.InvariantCulture) + "]";
 
 				json += "}";
 

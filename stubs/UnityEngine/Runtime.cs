@@ -21,16 +21,25 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Reads a file path or an http(s) address; `yield return www` resumes once it is read.
+    /// Reads a file path or an http(s) address; `yield return www` resumes once it is read. A
+    /// failed read leaves text empty and says why in error.
     /// </summary>
     public class WWW
     {
-        public string text { get; }
+        public string text { get; } = "";
+        public string error { get; }
 
         public WWW(string url)
         {
             bool web = url.StartsWith("http://") || url.StartsWith("https://");
-            text = web ? new HttpClient().GetStringAsync(url).GetAwaiter().GetResult() : File.ReadAllText(url);
+            try
+            {
+                text = web ? new HttpClient().GetStringAsync(url).GetAwaiter().GetResult() : File.ReadAllText(url);
+            }
+            catch (Exception e) when (e is IOException || e is HttpRequestException)
+            {
+                error = e.Message;
+            }
         }
     }
 
