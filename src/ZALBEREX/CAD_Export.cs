@@ -189,8 +189,8 @@ namespace ZALBEREX
 				Vector2 EndPositions = CAD_Geometry.V3ToV25(line.end.position);
 
 				Lines2D new2DLine = new Lines2D();
-				new2DLine.start = new Vector2(StartPositions.x, StartPositions.y);
-				new2DLine.end = new Vector2(EndPositions.x, EndPositions.y);
+				new2DLine.start = StartPositions;
+				new2DLine.end = EndPositions;
 
 				_2DLines.Add(new2DLine);
 			}
@@ -429,8 +429,6 @@ namespace ZALBEREX
 			foreach (MyPointsData thisPoint in currentPoints)
 			{
 				Transform endPoint = thisPoint.LookingPoint;
-				Vector3 start_local_pos = start.transform.localPosition;
-				Vector3 end_local_pos = endPoint.transform.localPosition;
 				string axis = CAD_Geometry.getAxis(thisPoint.difference);
 				float newValue = 0;
 				float EndV = 0;
@@ -730,10 +728,8 @@ namespace ZALBEREX
 			end.name = "End";
 
 			Lines3D lines = new Lines3D();
-			{
-				lines.start = start.transform;
-				lines.end = end.transform;
-			};
+			lines.start = start.transform;
+			lines.end = end.transform;
 			cc._3DLines.Add(lines);
 		}
 
@@ -969,12 +965,11 @@ namespace ZALBEREX
 		/// </summary>
 		static bool alreadyDrawn(Transform start, Transform end)
 		{
-			CAD_Profile profie = end.GetComponent<CAD_Profile>();
-			if (profie)
+			CAD_Profile profile = end.GetComponent<CAD_Profile>();
+			if (profile)
 			{
-				CAD_Profile thisProfile = end.GetComponent<CAD_Profile>();
 				bool pass = false;
-				foreach (MyPointsData item in thisProfile.myPointsDatas)
+				foreach (MyPointsData item in profile.myPointsDatas)
 				{
 					if (item.LookingPoint == start)
 					{
