@@ -57,9 +57,6 @@ namespace RALMEREL
 
         public void Load(string url, bool log = false)
         {
-            // If the main camera has no CAD_Class, the result here is null.
-            ZALBEREX.CAD_Class CAD_Class = Camera.main.GetComponent<ZALBEREX.CAD_Class>();
-
             // The log flag is saved to PlayerPrefs, so it persists beyond this call.
             PlayerPrefs.SetInt("garvedex_logs", (log) ? 1 : 0);
             GG_JSON _JSON = LoadJSON(url);
@@ -228,7 +225,6 @@ namespace RALMEREL
             // anchor must have at least three comma parts, parsed with the invariant culture. Fewer
             // parts throw IndexOutOfRange.
             string[] anchor_str = model.anchor.Split(',');
-            string axis = model.axis;
 
             string name = "Wardrobe";
             string str_x = anchor_str[0];
@@ -238,10 +234,6 @@ namespace RALMEREL
             float anchor_x = float.Parse(str_x, CultureInfo.InvariantCulture);
             float anchor_y = float.Parse(str_y, CultureInfo.InvariantCulture);
             float anchor_z = float.Parse(str_z, CultureInfo.InvariantCulture);
-
-            float width = model.width;
-            float height = model.height;
-            float depth = model.depth;
 
             Vector3 anchor = new Vector3(anchor_x, anchor_y, anchor_z);
 
@@ -288,7 +280,7 @@ namespace RALMEREL
                     break;
                 case PartType.Flume:
                     break;
-            };
+            }
 
             if (Part != null && Child.children != null)
             {
@@ -308,11 +300,7 @@ namespace RALMEREL
             }
 
             // A part without both anchor and axis is ignored.
-            if (Child.anchor != null && Child.axis != null)
-            {
-                float width = Child.width, height = Child.height, depth = Child.depth;
-            }
-            else
+            if (Child.anchor == null || Child.axis == null)
             {
                 return new DefineType() { partType = PartType.Ignore };
             }
