@@ -53,7 +53,6 @@ public class MeshVertexPositions : MonoBehaviour
             return null;
         }
 
-        Transform move = plank.transform;
         Vector3[] vertices = mesh.vertices;
         var postions = new Vector2[vertices.Length];
 
@@ -61,7 +60,7 @@ public class MeshVertexPositions : MonoBehaviour
         {
             // Local vertex to world to screen pixels. Assigning to Vector2 drops the depth (z).
             // Example: a vertex at the view centre on a 1920x1080 screen gives (960, 540).
-            postions[i] = cam.WorldToScreenPoint(move.TransformPoint(vertices[i]));
+            postions[i] = cam.WorldToScreenPoint(plank.TransformPoint(vertices[i]));
         }
 
         return postions;

@@ -29,7 +29,7 @@ namespace RALMEREL
             Vector3 anchor_position = RalmeRel.LocalPostion(anchor) * 2;
             float px = -anchor_position.x, py = anchor_position.y, pz = -anchor_position.z;
 
-            Vector3 original_position = new Vector3(part.transform.localPosition.x, part.transform.localPosition.y, part.transform.localPosition.z);
+            Vector3 original_position = part.transform.localPosition;
             // Scale is reset to 1, so the curve mesh is taken at its built size.
             part.transform.localScale = new Vector3(1, 1, 1);
 
@@ -141,7 +141,7 @@ namespace RALMEREL
             //打开方式， right/left/none
             string openWay = Child.openway.ToLower();
             float width = Child.width * 2, height = Child.height * 2, depth = Child.depth * 2;
-            float width_padding = 15, depth_padding = 100, scale = 0.25f; ;
+            float width_padding = 15, depth_padding = 100, scale = 0.25f;
 
             float x_angle = 0f, y_angle = 0f, z_angle = 0f;
             // iLength is a percentage, e.g. 15% of width 600 is 90, so px = -600+90 = -510.
